@@ -28,6 +28,8 @@ public class GameManager : MonoBehaviour {
 	public RCC_CarControllerV3 playerCar;
 
 	private float currentTime;
+	private int levelTime;
+	private int timeLeft;
 
 	public MissionHandler[] allMissions;
 
@@ -102,7 +104,7 @@ public class GameManager : MonoBehaviour {
 			// display the second
 			string mstr = "";
 			string sstr = "";
-			if(minutes < 9){
+			if(minutes < 10){
 				mstr = "0"+minutes;
 			}else if(minutes == 0){
 				mstr = "00";
@@ -110,7 +112,7 @@ public class GameManager : MonoBehaviour {
 				mstr = minutes + "";
 			}
 
-			if(seconds < 9){
+			if(seconds < 10){
 				sstr = "0"+seconds;
 			}else if(seconds == 0){
 				sstr = "00";
@@ -149,10 +151,12 @@ public class GameManager : MonoBehaviour {
 		} else {
 			currentTime = 60f;
 		}
+		levelTime = (int)currentTime;
 
 		// Drops any popup still pending from the previous attempt so it cannot appear over the new
 		// level.
 		CancelInvoke ();
+		StopAllCoroutines ();
 
 		isLevelFailed = false;
 		isLevelCompleted = false;
@@ -189,6 +193,7 @@ public class GameManager : MonoBehaviour {
 			playerCar.canControl = false;
 			gamePlayUI.SetActive (false);
 			isLevelCompleted = true;
+			timeLeft = (int)currentTime;
 			Invoke ("LevelCompletePopup", 2);
 		}
 	}
@@ -210,6 +215,7 @@ public class GameManager : MonoBehaviour {
 	public void LevelCompletePopup(){
 		if (!isLevelFailed) {
 			AudioManager.getInstance.UpdateMusic (true);
+			levelCompleteUI.GetComponent<LevelCompleteHandler> ().InitializeLevelCompleteUI (timeLeft, levelTime - timeLeft);
 			levelCompleteUI.SetActive (true);
 		}
 	}

@@ -51,13 +51,7 @@ public class SettingsHandler : MonoBehaviour {
 
 	public void OnSelectWheelControls(){
 		AudioManager.getInstance.PlayEffect (SOUNDEFFECT.UITAP);
-		int iswheel = PlayerPrefs.GetInt ("iswheel", 1);
-		if (iswheel == 1) {
-			iswheel = 0;
-		} else {
-			iswheel = 1;
-		}
-		PlayerPrefs.SetInt ("iswheel", iswheel);
+		PlayerPrefs.SetInt ("iswheel", 1);
 		PlayerPrefs.Save ();
 		UpdateControls ();
 	}
@@ -89,18 +83,11 @@ public class SettingsHandler : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Toggles the same "iswheel" key as the wheel button, so either button switches the mode
-	/// rather than selecting its own.
+	/// Each control button selects its own mode: this one saves "iswheel" 0, the wheel button 1.
 	/// </summary>
 	public void OnSelectArrowControls(){
 		AudioManager.getInstance.PlayEffect (SOUNDEFFECT.UITAP);
-		int iswheel = PlayerPrefs.GetInt ("iswheel", 1);
-		if (iswheel == 1) {
-			iswheel = 0;
-		} else {
-			iswheel = 1;
-		}
-		PlayerPrefs.SetInt ("iswheel", iswheel);
+		PlayerPrefs.SetInt ("iswheel", 0);
 		PlayerPrefs.Save ();
 		UpdateControls ();
 	}

@@ -101,6 +101,8 @@ public class TitleHandler : MonoBehaviour {
 
 	public void OnWatchVideoAd(){
 		AudioManager.getInstance.PlayEffect (SOUNDEFFECT.UITAP);
+		AdsManager.OnCompleteRewardVideo = OnCompleteRewardedVideo;
+		AdsManager.getInstance.ShowRewarededVideo ();
 	}
 
 	void OnCompleteRewardedVideo(){

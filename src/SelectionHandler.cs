@@ -10,6 +10,7 @@ public class SelectionHandler : MonoBehaviour {
 	public ShowToast showToast;
 
 	private int currentVehicle = 0;
+	public int vehiclePrice;
 
 	public Button[] levelButtons;
 	public Animator popupAnimator;
@@ -30,6 +31,28 @@ public class SelectionHandler : MonoBehaviour {
 	public void OnClickBuyVehicle(){
 		AudioManager.getInstance.PlayEffect (SOUNDEFFECT.UITAP);
 		Invoke ("BuyVehicle", 0.25f);
+	}
+
+	/// <summary>
+	/// A vehicle bought is kept under "vehicle" + its index and is not charged again. The price is
+	/// paid from the "totalearnings" coins.
+	/// </summary>
+	void BuyVehicle(){
+		if (PlayerPrefs.GetInt ("vehicle" + currentVehicle, 0) == 1) {
+			showToast.showToastOnUiThread ("This vehicle is already unlocked");
+			return;
+		}
+		int currentEarning = PlayerPrefs.GetInt ("totalearnings", 0);
+		if (currentEarning >= vehiclePrice) {
+			PlayerPrefs.SetInt ("totalearnings", currentEarning - vehiclePrice);
+			PlayerPrefs.SetInt ("vehicle" + currentVehicle, 1);
+			PlayerPrefs.Save ();
+			AudioManager.getInstance.PlayEffect (SOUNDEFFECT.ITEMUNLOCKED);
+			showToast.showToastOnUiThread ("Vehicle unlocked");
+		} else {
+			AudioManager.getInstance.PlayEffect (SOUNDEFFECT.NOCOINS);
+			showToast.showToastOnUiThread ("Not enough coins to buy this vehicle");
+		}
 	}
 
 	public void OnClickContinueToGame(){

@@ -4,6 +4,7 @@ using UnityEngine;
 public class StopHere : MonoBehaviour {
 
 	public LevelHandler currentLevelObj;
+	public CheckupPoint checkupPoint;
 	public float accuracy;
 	List<int> parkingPointsDetected;
 
@@ -36,11 +37,16 @@ public class StopHere : MonoBehaviour {
 		}
 
 		// accuracy is the number of distinct detectors needed. Example: accuracy 3 is met once
-		// indices 0, 1 and 2 report. Clearing lets the next attempt start fresh.
+		// indices 0, 1 and 2 report. Clearing lets the next attempt start fresh. A stop belongs to
+		// a parking level or to a rescue mission's checkup point, and reports to that one.
 		if (parkingPointsDetected.Count >= accuracy) {
 			//complete level
 			parkingPointsDetected.Clear ();
-			currentLevelObj.OnFinishParking ();
+			if (checkupPoint != null) {
+				checkupPoint.OnCompleteParkingHere ();
+			} else {
+				currentLevelObj.OnFinishParking ();
+			}
 		}
 	}
 }

@@ -73,13 +73,12 @@ public class Passenger : MonoBehaviour {
 	}
 
 	public void CalculateMyTip(){
-		// Range gives 0 to 99. 0 to 24 tips 10, 26 to 49 tips 5, 51 to 99 tips 0, and 25 or 50
-		// keep the initial 0.
+		// Range gives 0 to 99. 0 to 24 tips 10, 25 to 49 tips 5, 50 to 99 tips 0.
 		int r = Random.Range (0, 100);
 		int tip = 0;
 		if (r < 25) {
 			tip = 10;
-		} else if (r > 25 && r < 50) {
+		} else if (r >= 25 && r < 50) {
 			tip = 5;
 		} else if (r > 50) {
 			tip = 0;
@@ -158,7 +157,13 @@ public class Passenger : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// The fare and the tip go into the same "totalearnings" coins the other screens use.
+	/// </summary>
 	public void PayFair(){
-		
+		int currentEarning = PlayerPrefs.GetInt ("totalearnings", 0);
+		currentEarning += payableFair + myTip;
+		PlayerPrefs.SetInt ("totalearnings", currentEarning);
+		PlayerPrefs.Save ();
 	}
 }

@@ -22,7 +22,11 @@ public class VehicleEntrance : MonoBehaviour
     {
         if(other.CompareTag("Passenger"))
         {
-            
+            // Boarded: the passenger stops walking and is hidden inside the vehicle.
+            Passenger passenger = other.GetComponent<Passenger>();
+            passenger.hasBoarded = true;
+            passenger.moveToEntrance = false;
+            passenger.gameObject.SetActive(false);
         }
     }
 }

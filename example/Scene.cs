@@ -13,7 +13,6 @@ public class Scene
 	readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject> ();
 
 	public GameObject this[string name] => objects[name];
-	public bool Has (string name) => objects.ContainsKey (name);
 	public T Get<T> (string name) where T : Component => objects[name].GetComponent<T> ();
 
 	public Scene ()

@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour {
 		levelTime = (int)currentTime;
 
 		// Drops any popup still pending from the previous attempt so it cannot appear over the new
-		// level.
+		// level, and stops the previous attempt's clock.
 		CancelInvoke ();
 		StopAllCoroutines ();
 

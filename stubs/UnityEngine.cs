@@ -52,12 +52,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject go) Engine.DestroyObject(go);
-			else if (obj is Component c && !c.destroyed)
-			{
-				if (c is MonoBehaviour b) Engine.DisableBehaviour(b);
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-			}
 		}
 	}
 
@@ -188,7 +182,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal int wakeFrame = -1;
 		internal double wakeTime = -1;
-		internal Coroutine waitFor;
 		internal bool done;
 	}
 
@@ -201,7 +194,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime => Engine.FrameTime;
-		public static float time => (float)Engine.time;
 	}
 
 	public static class Input
@@ -288,8 +280,7 @@ namespace UnityEngine
 			foreach (Coroutine co in routines.ToArray())
 			{
 				bool wake = (co.wakeFrame >= 0 && frame >= co.wakeFrame)
-					|| (co.wakeTime >= 0 && time >= co.wakeTime - 1e-9)
-					|| (co.waitFor != null && co.waitFor.done);
+					|| (co.wakeTime >= 0 && time >= co.wakeTime - 1e-9);
 				if (wake && !co.done) Advance(co);
 			}
 
@@ -307,12 +298,11 @@ namespace UnityEngine
 			try { more = co.routine.MoveNext(); }
 			catch (Exception e) { Report(e); more = false; }
 			if (co.done) return;
-			co.wakeFrame = -1; co.wakeTime = -1; co.waitFor = null;
+			co.wakeFrame = -1; co.wakeTime = -1;
 			if (!more) { co.done = true; routines.Remove(co); return; }
 			switch (co.routine.Current)
 			{
 				case WaitForSeconds w: co.wakeTime = time + w.seconds; break;
-				case Coroutine inner: co.waitFor = inner; break;
 				default: co.wakeFrame = frame + 1; break;
 			}
 		}

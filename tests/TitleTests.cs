@@ -11,7 +11,7 @@ public class TitleTests : GameTest
 	{
 		Assert.True (On ("TitlePanel") && On ("PreGameCamera"));
 		Assert.False (On ("Settings"));
-		Assert.Single (new[] { "Background1", "Background2", "Background3" }.Where (On));
+		Assert.Single (new[] { "Background1", "Background2", "Background3" }, On);
 		Assert.Equal (1, Toasts ("Showing advertisement in 3 seconds"));
 		Wait (2.9f);
 		Assert.Equal (0, Printed ("Chartboost interstitial"));

@@ -65,7 +65,7 @@ namespace UnityEngine
 	{
 		/// <summary>Settable in the stand-in, so that a test keeps its saves apart.</summary>
 		public static string persistentDataPath { get; set; } =
-			Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ParkingGame");
+			Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "ParkingGame");
 		public static string identifier => "com.exampledeveloper.carparking";
 		public static void OpenURL(string url) => Engine.Print("OpenURL " + url);
 	}

@@ -72,12 +72,13 @@ public class Scene
 
 		Add<TextureBias> ("Road", root).roadTexture = Art<Texture> ("road");
 
-		// Title, with its settings panel and background levels.
+		// Title, with its settings panel and background levels. The panel is active at load, ahead of
+		// the title, so that it applies the saved settings before TitleHandler.OnEnable hides it.
+		SettingsHandler settings = Add<SettingsHandler> ("Settings", root);
 		TitleHandler title = Add<TitleHandler> ("Title", root);
 		title.preGameCamera = preGameCamera;
 		title.titleUI = Add ("TitlePanel", title.gameObject);
 		title.allLevel = new[] { Add ("Background1", title.gameObject), Add ("Background2", title.gameObject), Add ("Background3", title.gameObject) };
-		SettingsHandler settings = Add<SettingsHandler> ("Settings", title.gameObject, active: false);
 		settings.popupAnimator = settings.gameObject.AddComponent<Animator> ();
 		settings.titleUI = title.titleUI;
 		settings.soundBtn = Add<Image> ("SoundButton", settings.gameObject);

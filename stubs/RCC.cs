@@ -19,4 +19,6 @@ public class RCC_Settings
 	static RCC_Settings instance;
 	public static RCC_Settings Instance => instance ??= new RCC_Settings();
 	public bool useSteeringWheelForSteering;
+
+	internal static void Forget() { instance = null; }
 }

@@ -255,6 +255,7 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			ChartboostSDK.Chartboost.Forget();
 			Advertisements.Advertisement.Forget();
+			RCC_Settings.Forget();
 		}
 
 		/// <summary>Runs the action at the next frame, as an answer from a network would come.</summary>

@@ -154,8 +154,10 @@ public class TitleTests : GameTest
 	[Fact]
 	public void ProgressAndSettingsAreThereAtTheNextStart ()
 	{
+		Assert.True (RCC_Settings.Instance.useSteeringWheelForSteering);
 		Send ("Title", "OnSelectSettings");
 		Wait (0.3f);
+		Send ("Settings", "OnChangeSound");
 		Send ("Settings", "OnSelectArrowControls");
 		Send ("Settings", "OnClickBack");
 		Wait (0.6f);
@@ -163,10 +165,12 @@ public class TitleTests : GameTest
 		Park ("Detector1");
 		Wait (2.1f);
 
+		// Applied at load, before the settings are opened.
 		Restart ();
-		Send ("Title", "OnSelectSettings");
-		Wait (0.3f);
+		Assert.Equal (0, Get<AudioSource> ("Music").volume);
+		Assert.Equal ("sound_off", Get<Image> ("SoundButton").sprite.name);
 		Assert.Equal ("arrow_selected", Get<Image> ("ArrowButton").sprite.name);
+		Assert.False (RCC_Settings.Instance.useSteeringWheelForSteering);
 		Assert.Equal (20, Saved ("totalearnings"));
 		Send ("Title", "OnClickPlay");
 		Wait (0.3f);

@@ -33,6 +33,9 @@ public static class Program
 				Run (words);
 			} catch (System.Exception e) when (e is System.FormatException || e is System.ArgumentException || e is System.Collections.Generic.KeyNotFoundException || e is System.IndexOutOfRangeException) {
 				System.Console.WriteLine ("  cannot do that: " + e.Message);
+			} catch (TargetInvocationException e) {
+				// A script's exception in a direct call is reported and play goes on.
+				System.Console.WriteLine ("  cannot do that: " + e.InnerException.GetType ().Name + ": " + e.InnerException.Message);
 			}
 		}
 	}

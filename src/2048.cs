@@ -309,8 +309,8 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// CaptureScreenshot writes asynchronously under persistentDataPath on Android, so the file may
-    /// not exist yet when the share sheet opens. The name carries the local time to the second, so
+    /// CaptureScreenshot writes asynchronously under persistentDataPath on Android, so the share
+    /// sheet opens only once the file exists. The name carries the local time to the second, so
     /// two shares within one second reuse the same file name.
     /// </summary>
     private void ShareScreenshotWithText(string text)
@@ -318,6 +318,15 @@ public class AdsManager : MonoBehaviour
         string fileName = "MineRio" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png";
         string imagePath = Application.persistentDataPath + "/" + fileName;
         ScreenCapture.CaptureScreenshot(fileName);
+        StartCoroutine(ShareWhenSaved(text, imagePath));
+    }
+
+    private System.Collections.IEnumerator ShareWhenSaved(string text, string imagePath)
+    {
+        while (!System.IO.File.Exists(imagePath))
+        {
+            yield return null;
+        }
         Share(text, imagePath, gameTitle, string.Empty);
     }
 
@@ -566,10 +575,10 @@ public class BarrierController : MonoBehaviour
     {
         // eulerAngles.x is read back in the 0–360 range, so 359 is the lowered rest pose and
         // lifting means decreasing x. With no vehicle inside the trigger, the bar rotates by speed
-        // each frame until x reaches 359 again.
+        // each frame until x reaches 359 again, and stops there even when x reads back just under it.
         if (barrierBar.eulerAngles.x < 359f && !isVehicleDetected)
         {
-            float angle = barrierBar.localRotation.eulerAngles.x + speed;
+            float angle = Mathf.Min(barrierBar.localRotation.eulerAngles.x + speed, 359f);
             barrierBar.eulerAngles = new Vector3(angle, barrierBar.eulerAngles.y, barrierBar.eulerAngles.z);
         }
         // While a vehicle is inside, the bar lifts until x drops to 359 - rotationAngle. For

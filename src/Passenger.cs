@@ -61,8 +61,8 @@ public class Passenger : MonoBehaviour {
 					SetPassengerAnimation (PANIM.STANDING_IDLE);
 				}
 				transform.LookAt (myStandPoint);
-				// Mirrors the yaw, for example 30 degrees becomes -30.
-				transform.rotation = Quaternion.Euler (new Vector3 (transform.eulerAngles.x, (-1) * transform.eulerAngles.y, transform.eulerAngles.z));
+				// Turns round, for example 30 degrees becomes 210.
+				transform.rotation = Quaternion.Euler (new Vector3 (transform.eulerAngles.x, transform.eulerAngles.y + 180, transform.eulerAngles.z));
 				Invoke ("DisablePassenger", lifeTime);
 			}
 		}

@@ -1,7 +1,7 @@
 // Stand-in for what Unity reaches on the device (UnityEngine), not the engine's own: PlayerPrefs
-// kept in a file, Application, ScreenCapture (the renderer: only the file it would write is printed)
-// and the Android bridge (AndroidJavaClass / AndroidJavaObject: each construction and call is
-// printed; an object result is a new stand-in object, a runnable passed to a call is run).
+// kept in a file, Application, ScreenCapture (the renderer: an empty file, written and printed a
+// frame later) and the Android bridge (AndroidJavaClass / AndroidJavaObject: each construction and
+// call is printed; an object result is a new stand-in object, a runnable passed to a call is run).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,10 +70,19 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Engine.Print("OpenURL " + url);
 	}
 
+	// The capture is written after the frame is drawn, as Unity does: here an empty placeholder file.
 	public static class ScreenCapture
 	{
-		public static void CaptureScreenshot(string filename) =>
-			Engine.Print("CaptureScreenshot " + Path.Combine(Application.persistentDataPath, filename));
+		public static void CaptureScreenshot(string filename)
+		{
+			string path = Path.Combine(Application.persistentDataPath, filename);
+			Engine.Later(() =>
+			{
+				Directory.CreateDirectory(Application.persistentDataPath);
+				File.WriteAllBytes(path, new byte[0]);
+				Engine.Print("CaptureScreenshot " + path);
+			});
+		}
 	}
 
 	public delegate void AndroidJavaRunnable();

@@ -200,6 +200,7 @@ namespace UnityEngine
 	{
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
+		public static float Min(float a, float b) => a < b ? a : b;
 	}
 
 	public static class Random

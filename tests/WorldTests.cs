@@ -47,12 +47,16 @@ public class WorldTests : GameTest
 	[Fact]
 	public void TheBarrierLiftsWhileSomethingIsInsideAndLowersAfter ()
 	{
-		Send ("Barrier", "OnTriggerEnter", "Car");
-		Wait (1f);
-		Assert.Equal (279f, this["BarrierBar"].transform.eulerAngles.x);
-		Send ("Barrier", "OnTriggerExit", "Car");
-		Wait (1f);
-		Assert.Equal (359f, this["BarrierBar"].transform.eulerAngles.x);
+		// Turned 10 degrees, the lowered bar reads back just under 359 and must stop there.
+		foreach (float heading in new[] { 0f, 10f }) {
+			this["Barrier"].transform.rotation = Quaternion.Euler (0, heading, 0);
+			Send ("Barrier", "OnTriggerEnter", "Car");
+			Wait (1f);
+			Assert.Equal (279f, this["BarrierBar"].transform.eulerAngles.x, 3);
+			Send ("Barrier", "OnTriggerExit", "Car");
+			Wait (1f);
+			Assert.Equal (359f, this["BarrierBar"].transform.eulerAngles.x, 3);
+		}
 	}
 
 	[Fact]
@@ -164,8 +168,11 @@ public class WorldTests : GameTest
 	public void ShareTakesAScreenshotAndSharesItWithTheText ()
 	{
 		Send ("Ads", "ShareScreenshot");
-		string shot = Engine.Output.Single (l => l.Contains ("CaptureScreenshot")).Split ("CaptureScreenshot ")[1];
+		Wait (0.1f);
+		int written = Engine.Output.FindIndex (l => l.Contains ("CaptureScreenshot"));
+		string shot = Engine.Output[written].Split ("CaptureScreenshot ")[1];
 		Assert.StartsWith (Application.persistentDataPath, shot);
+		Assert.True (written < Engine.Output.FindIndex (l => l.Contains ("startActivity")));
 		Assert.Equal (1, Printed ("putExtra(\"EXTRA_STREAM\", android.net.Uri.parse(\"file://" + shot + "\"))"));
 		Assert.Equal (1, Printed ("putExtra(\"EXTRA_TEXT\", \"Can you park it before the clock runs out?\n https://play.google.com/store/apps/details?id=com.exampledeveloper.carparking\")"));
 		Assert.Equal (1, Printed ("currentActivity.startActivity(android.content.Intent.createChooser(android.content.Intent(), \"\"))"));

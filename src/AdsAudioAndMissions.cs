@@ -17,10 +17,6 @@ public class AdsManager : MonoBehaviour
     private GoogleMobileAds.Api.InterstitialAd Admobinterstitial;
     private static AdsManager _instance;
 
-    public AdsManager()
-    {
-    }
-
     public delegate void RewardVideoAction();
 
     public static AdsManager getInstance
@@ -367,10 +363,6 @@ public class AudioManager : MonoBehaviour
     private static AudioManager _instance = null;
     private bool isMusicOn = true;
 
-    public AudioManager()
-    {
-    }
-
     public static AudioManager getInstance
     {
         get
@@ -556,10 +548,6 @@ public class BarrierController : MonoBehaviour
     public float speed;
     public float rotationAngle;
 
-    public BarrierController()
-    {
-    }
-
     private void OnEnable()
     {
         // Every enable starts the bar from the lowered pose, whatever angle it had when it was
@@ -614,10 +602,6 @@ public class BusStop : MonoBehaviour
     public UnityEngine.Transform[] passengerSpawnPoints;
     public int busStopIndex;
 
-    public BusStop()
-    {
-    }
-
     private void Awake()
     {
     }
@@ -668,10 +652,6 @@ public class CheckupAction : MonoBehaviour
 {
     private Effected effected;
 
-    public CheckupAction()
-    {
-    }
-
     private void Awake()
     {
         effected = GetComponentInParent<Effected>();
@@ -715,10 +695,6 @@ public class CheckupPoint : MonoBehaviour
     private UnityEngine.Vector3 effectedDefaultPosition;
     private float doctorWalkSpeed = 0.09f;
     private UnityEngine.Vector3 effectLayingOnStretchedPos = new UnityEngine.Vector3(-0.396f, 0.569f, -0.14f);
-
-    public CheckupPoint()
-    {
-    }
 
     /// <summary>
     /// Re-enabling resets the walk flags and reshows the stop marker, so a reused point starts a
@@ -855,10 +831,6 @@ public class CurrentLevelPopUp : MonoBehaviour
 {
     public UnityEngine.UI.Text currentLevel;
 
-    public CurrentLevelPopUp()
-    {
-    }
-
     /// <summary>
     /// The popup shows the saved level, defaulting to 1, and hides itself 4 s after each enable.
     /// Invoke looks up DisablePopUp by name.
@@ -887,10 +859,6 @@ public class DestinationPointer : MonoBehaviour
 {
     public UnityEngine.Transform currentDestination;
 
-    public DestinationPointer()
-    {
-    }
-
     private void Start()
     {
     }
@@ -904,10 +872,6 @@ public class DoctorCamera : MonoBehaviour
 {
     public UnityEngine.GameObject player;
     private UnityEngine.Vector3 offset;
-
-    public DoctorCamera()
-    {
-    }
 
     /// <summary>
     /// Aiming happens once in Awake, so the camera does not follow the player afterwards.
@@ -933,10 +897,6 @@ public class DoctorController : MonoBehaviour
     private UnityEngine.Animator doctorAnimator;
     public UnityEngine.GameObject stretcherBed;
     public UnityEngine.Vector3 doctorInitialPoint;
-
-    public DoctorController()
-    {
-    }
 
     /// <summary>
     /// Each enable returns the doctor to the point captured in Awake and hides the return detector.
@@ -1000,10 +960,6 @@ public class DoctorInitialPoint : MonoBehaviour
 {
     public CheckupPoint mycheckupPoint;
 
-    public DoctorInitialPoint()
-    {
-    }
-
     private void Start()
     {
     }
@@ -1040,10 +996,6 @@ public class Effected : MonoBehaviour
     public UnityEngine.Texture femaleBlue;
     public UnityEngine.Texture femaleRed;
     public UnityEngine.Texture femaleWhite;
-
-    public Effected()
-    {
-    }
 
     private void OnEnable()
     {

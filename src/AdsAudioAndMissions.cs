@@ -3,8 +3,8 @@ using UnityEngine;
 public class AdsManager : MonoBehaviour
 {
     public ShowToast showToast;
-    public static AdsManager.RewardVideoAction OnCancelRewardVideo;
-    public static AdsManager.RewardVideoAction OnCompleteRewardVideo = null;
+    public static RewardVideoAction OnCancelRewardVideo;
+    public static RewardVideoAction OnCompleteRewardVideo = null;
     public string adUnitId;
     public string TestDevicID;
     public string gameTitle;
@@ -543,7 +543,7 @@ public class AudioManager : MonoBehaviour
 
 public class BarrierController : MonoBehaviour
 {
-    public UnityEngine.Transform barrierBar;
+    public Transform barrierBar;
     public bool isVehicleDetected;
     public float speed;
     public float rotationAngle;
@@ -583,12 +583,12 @@ public class BarrierController : MonoBehaviour
     /// Any collider entering sets the flag. Only the latest enter or exit counts, so one vehicle
     /// leaving lowers the bar even if another is still inside.
     /// </summary>
-    private void OnTriggerEnter(UnityEngine.Collider other)
+    private void OnTriggerEnter(Collider other)
     {
         isVehicleDetected = true;
     }
 
-    private void OnTriggerExit(UnityEngine.Collider other)
+    private void OnTriggerExit(Collider other)
     {
         isVehicleDetected = false;
     }
@@ -598,8 +598,8 @@ public class BusStop : MonoBehaviour
 {
     public bool isThisLevelCompletePoint;
     public STOPTYPE stopType;
-    public UnityEngine.GameObject parkingPoint;
-    public UnityEngine.Transform[] passengerSpawnPoints;
+    public GameObject parkingPoint;
+    public Transform[] passengerSpawnPoints;
     public int busStopIndex;
 
     private void Awake()
@@ -669,7 +669,7 @@ public class CheckupAction : MonoBehaviour
     /// isCheckingUp guards against repeated trigger hits starting the checkup coroutine more than
     /// once per visit. Effected.OnEnable clears it.
     /// </summary>
-    private void OnTriggerEnter(UnityEngine.Collider other)
+    private void OnTriggerEnter(Collider other)
     {
         if (other.CompareTag("doctor") && !effected.isCheckingUp)
         {
@@ -687,14 +687,14 @@ public class CheckupPoint : MonoBehaviour
     public INJURYTYPE injuryType;
     public DOCTORSTATES doctorActionType;
     public StopHere stopPoint;
-    public UnityEngine.Transform patientPoint;
+    public Transform patientPoint;
     public bool isLevelCompletePoint;
     public float checkupDuration;
     public bool isMovingToPatient;
     public bool isMovingToAmbulance;
-    private UnityEngine.Vector3 effectedDefaultPosition;
+    private Vector3 effectedDefaultPosition;
     private float doctorWalkSpeed = 0.09f;
-    private UnityEngine.Vector3 effectLayingOnStretchedPos = new UnityEngine.Vector3(-0.396f, 0.569f, -0.14f);
+    private Vector3 effectLayingOnStretchedPos = new Vector3(-0.396f, 0.569f, -0.14f);
 
     /// <summary>
     /// Re-enabling resets the walk flags and reshows the stop marker, so a reused point starts a
@@ -857,7 +857,7 @@ public class CurrentLevelPopUp : MonoBehaviour
 
 public class DestinationPointer : MonoBehaviour
 {
-    public UnityEngine.Transform currentDestination;
+    public Transform currentDestination;
 
     private void Start()
     {
@@ -870,8 +870,8 @@ public class DestinationPointer : MonoBehaviour
 
 public class DoctorCamera : MonoBehaviour
 {
-    public UnityEngine.GameObject player;
-    private UnityEngine.Vector3 offset;
+    public GameObject player;
+    private Vector3 offset;
 
     /// <summary>
     /// Aiming happens once in Awake, so the camera does not follow the player afterwards.
@@ -892,11 +892,11 @@ public class DoctorCamera : MonoBehaviour
 
 public class DoctorController : MonoBehaviour
 {
-    public UnityEngine.GameObject initialDetectorPoint;
+    public GameObject initialDetectorPoint;
     public DOCTORSTATES doctorCurrentState;
-    private UnityEngine.Animator doctorAnimator;
-    public UnityEngine.GameObject stretcherBed;
-    public UnityEngine.Vector3 doctorInitialPoint;
+    private Animator doctorAnimator;
+    public GameObject stretcherBed;
+    public Vector3 doctorInitialPoint;
 
     /// <summary>
     /// Each enable returns the doctor to the point captured in Awake and hides the return detector.
@@ -971,7 +971,7 @@ public class DoctorInitialPoint : MonoBehaviour
     /// <summary>
     /// The detector turns itself off when the doctor returns, so a second touch cannot fire again.
     /// </summary>
-    private void OnTriggerEnter(UnityEngine.Collider other)
+    private void OnTriggerEnter(Collider other)
     {
         if (other.CompareTag("doctor"))
         {
@@ -982,20 +982,20 @@ public class DoctorInitialPoint : MonoBehaviour
 
 public class Effected : MonoBehaviour
 {
-    public UnityEngine.Material bodyMat;
+    public Material bodyMat;
     public CheckupPoint thizCheckupPoint;
     public GENDER pGender;
     public int pIndex;
-    public UnityEngine.Animator eAnimator;
+    public Animator eAnimator;
     public float lifeTime;
     public bool isCheckingUp;
     public EFFECTEDANIM currentState;
-    public UnityEngine.Texture maleBlue;
-    public UnityEngine.Texture maleRed;
-    public UnityEngine.Texture maleBlack;
-    public UnityEngine.Texture femaleBlue;
-    public UnityEngine.Texture femaleRed;
-    public UnityEngine.Texture femaleWhite;
+    public Texture maleBlue;
+    public Texture maleRed;
+    public Texture maleBlack;
+    public Texture femaleBlue;
+    public Texture femaleRed;
+    public Texture femaleWhite;
 
     private void OnEnable()
     {

@@ -1,4 +1,9 @@
+using System.Collections;
+using ChartboostSDK;
+using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
 
 public class AdsManager : MonoBehaviour
 {
@@ -11,10 +16,10 @@ public class AdsManager : MonoBehaviour
     public string socialMessage;
     private bool admobShowOnLoad;
     private bool ChartboostShowOnLoad;
-    private UnityEngine.Advertisements.ShowOptions options;
+    private ShowOptions options;
     private string zoneId;
     private bool isSignedInToPlayGames;
-    private GoogleMobileAds.Api.InterstitialAd Admobinterstitial;
+    private InterstitialAd Admobinterstitial;
     private static AdsManager _instance;
 
     public delegate void RewardVideoAction();
@@ -41,38 +46,38 @@ public class AdsManager : MonoBehaviour
 
     private void OnEnable()
     {
-        ChartboostSDK.Chartboost.didFailToLoadInterstitial += didFailToLoadInterstitial;
-        ChartboostSDK.Chartboost.didDismissInterstitial += didDismissInterstitial;
-        ChartboostSDK.Chartboost.didCloseInterstitial += didCloseInterstitial;
-        ChartboostSDK.Chartboost.didClickInterstitial += didClickInterstitial;
-        ChartboostSDK.Chartboost.didCacheInterstitial += didCacheInterstitial;
-        ChartboostSDK.Chartboost.didDisplayInterstitial += didDisplayInterstitial;
-        ChartboostSDK.Chartboost.didFailToLoadRewardedVideo += didFailToLoadRewardedVideo;
-        ChartboostSDK.Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
-        ChartboostSDK.Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;
-        ChartboostSDK.Chartboost.didClickRewardedVideo += didClickRewardedVideo;
-        ChartboostSDK.Chartboost.didCacheRewardedVideo += didCacheRewardedVideo;
-        ChartboostSDK.Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
-        ChartboostSDK.Chartboost.didDisplayRewardedVideo += didDisplayRewardedVideo;
-        ChartboostSDK.Chartboost.willDisplayVideo += willDisplayVideo;
+        Chartboost.didFailToLoadInterstitial += didFailToLoadInterstitial;
+        Chartboost.didDismissInterstitial += didDismissInterstitial;
+        Chartboost.didCloseInterstitial += didCloseInterstitial;
+        Chartboost.didClickInterstitial += didClickInterstitial;
+        Chartboost.didCacheInterstitial += didCacheInterstitial;
+        Chartboost.didDisplayInterstitial += didDisplayInterstitial;
+        Chartboost.didFailToLoadRewardedVideo += didFailToLoadRewardedVideo;
+        Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
+        Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;
+        Chartboost.didClickRewardedVideo += didClickRewardedVideo;
+        Chartboost.didCacheRewardedVideo += didCacheRewardedVideo;
+        Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
+        Chartboost.didDisplayRewardedVideo += didDisplayRewardedVideo;
+        Chartboost.willDisplayVideo += willDisplayVideo;
     }
 
     private void OnDisable()
     {
-        ChartboostSDK.Chartboost.didFailToLoadInterstitial -= didFailToLoadInterstitial;
-        ChartboostSDK.Chartboost.didDismissInterstitial -= didDismissInterstitial;
-        ChartboostSDK.Chartboost.didCloseInterstitial -= didCloseInterstitial;
-        ChartboostSDK.Chartboost.didClickInterstitial -= didClickInterstitial;
-        ChartboostSDK.Chartboost.didCacheInterstitial -= didCacheInterstitial;
-        ChartboostSDK.Chartboost.didDisplayInterstitial -= didDisplayInterstitial;
-        ChartboostSDK.Chartboost.didFailToLoadRewardedVideo -= didFailToLoadRewardedVideo;
-        ChartboostSDK.Chartboost.didDismissRewardedVideo -= didDismissRewardedVideo;
-        ChartboostSDK.Chartboost.didCloseRewardedVideo -= didCloseRewardedVideo;
-        ChartboostSDK.Chartboost.didClickRewardedVideo -= didClickRewardedVideo;
-        ChartboostSDK.Chartboost.didCacheRewardedVideo -= didCacheRewardedVideo;
-        ChartboostSDK.Chartboost.didCompleteRewardedVideo -= didCompleteRewardedVideo;
-        ChartboostSDK.Chartboost.didDisplayRewardedVideo -= didDisplayRewardedVideo;
-        ChartboostSDK.Chartboost.willDisplayVideo -= willDisplayVideo;
+        Chartboost.didFailToLoadInterstitial -= didFailToLoadInterstitial;
+        Chartboost.didDismissInterstitial -= didDismissInterstitial;
+        Chartboost.didCloseInterstitial -= didCloseInterstitial;
+        Chartboost.didClickInterstitial -= didClickInterstitial;
+        Chartboost.didCacheInterstitial -= didCacheInterstitial;
+        Chartboost.didDisplayInterstitial -= didDisplayInterstitial;
+        Chartboost.didFailToLoadRewardedVideo -= didFailToLoadRewardedVideo;
+        Chartboost.didDismissRewardedVideo -= didDismissRewardedVideo;
+        Chartboost.didCloseRewardedVideo -= didCloseRewardedVideo;
+        Chartboost.didClickRewardedVideo -= didClickRewardedVideo;
+        Chartboost.didCacheRewardedVideo -= didCacheRewardedVideo;
+        Chartboost.didCompleteRewardedVideo -= didCompleteRewardedVideo;
+        Chartboost.didDisplayRewardedVideo -= didDisplayRewardedVideo;
+        Chartboost.willDisplayVideo -= willDisplayVideo;
     }
 
     private void Awake()
@@ -89,7 +94,7 @@ public class AdsManager : MonoBehaviour
         {
             zoneId = null;
         }
-        Admobinterstitial = new GoogleMobileAds.Api.InterstitialAd(adUnitId);
+        Admobinterstitial = new InterstitialAd(adUnitId);
         Admobinterstitial.OnAdLoaded += HandleOnAdLoaded;
         Admobinterstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         Admobinterstitial.OnAdOpening += HandleOnAdOpened;
@@ -97,10 +102,10 @@ public class AdsManager : MonoBehaviour
         Admobinterstitial.OnAdLeavingApplication += HandleOnAdLeavingApplication;
         // AdMob interstitials are single-use, so a new load follows every close or failure below.
         // A failed load retries immediately with no delay or limit.
-        Admobinterstitial.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().AddTestDevice(TestDevicID).Build());
-        ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
-        ChartboostSDK.Chartboost.cacheRewardedVideo(ChartboostSDK.CBLocation.Default);
-        options = new UnityEngine.Advertisements.ShowOptions();
+        Admobinterstitial.LoadAd(new AdRequest.Builder().AddTestDevice(TestDevicID).Build());
+        Chartboost.cacheInterstitial(CBLocation.Default);
+        Chartboost.cacheRewardedVideo(CBLocation.Default);
+        options = new ShowOptions();
         options.resultCallback = HandleShowResult;
     }
 
@@ -120,22 +125,22 @@ public class AdsManager : MonoBehaviour
             // When nothing is loaded, the request is remembered and the ad is shown from
             // HandleOnAdLoaded as soon as this load finishes.
             admobShowOnLoad = true;
-            Admobinterstitial.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().AddTestDevice(TestDevicID).Build());
+            Admobinterstitial.LoadAd(new AdRequest.Builder().AddTestDevice(TestDevicID).Build());
         }
     }
 
     public void ShowChartboostInterstitial()
     {
-        if (ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.Default))
+        if (Chartboost.hasInterstitial(CBLocation.Default))
         {
-            ChartboostSDK.Chartboost.showInterstitial(ChartboostSDK.CBLocation.Default);
+            Chartboost.showInterstitial(CBLocation.Default);
         }
         else
         {
             // The same deferred-show pattern applies here: didCacheInterstitial shows the ad once
             // the cache completes.
             ChartboostShowOnLoad = true;
-            ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
+            Chartboost.cacheInterstitial(CBLocation.Default);
         }
     }
 
@@ -145,13 +150,13 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     public void ShowRewarededVideo()
     {
-        if (UnityEngine.Advertisements.Advertisement.IsReady())
+        if (Advertisement.IsReady())
         {
-            UnityEngine.Advertisements.Advertisement.Show(zoneId, options);
+            Advertisement.Show(zoneId, options);
         }
-        else if (ChartboostSDK.Chartboost.hasRewardedVideo(ChartboostSDK.CBLocation.Default))
+        else if (Chartboost.hasRewardedVideo(CBLocation.Default))
         {
-            ChartboostSDK.Chartboost.showRewardedVideo(ChartboostSDK.CBLocation.Default);
+            Chartboost.showRewardedVideo(CBLocation.Default);
         }
     }
 
@@ -159,38 +164,38 @@ public class AdsManager : MonoBehaviour
     /// Only Finished grants the reward. Skipped reports a cancel, and Failed falls back to a
     /// Chartboost rewarded video if one is cached.
     /// </summary>
-    private void HandleShowResult(UnityEngine.Advertisements.ShowResult result)
+    private void HandleShowResult(ShowResult result)
     {
         switch (result)
         {
-            case UnityEngine.Advertisements.ShowResult.Finished:
+            case ShowResult.Finished:
                 Debug.Log("Video completed. User rewarded");
                 if (OnCompleteRewardVideo != null)
                 {
                     OnCompleteRewardVideo();
                 }
                 break;
-            case UnityEngine.Advertisements.ShowResult.Skipped:
+            case ShowResult.Skipped:
                 Debug.LogWarning("Video was skipped.");
                 if (OnCancelRewardVideo != null)
                 {
                     OnCancelRewardVideo();
                 }
                 break;
-            case UnityEngine.Advertisements.ShowResult.Failed:
+            case ShowResult.Failed:
                 Debug.LogError("Video failed to show.");
-                if (ChartboostSDK.Chartboost.hasRewardedVideo(ChartboostSDK.CBLocation.Default))
+                if (Chartboost.hasRewardedVideo(CBLocation.Default))
                 {
-                    ChartboostSDK.Chartboost.showRewardedVideo(ChartboostSDK.CBLocation.Default);
+                    Chartboost.showRewardedVideo(CBLocation.Default);
                 }
                 break;
         }
     }
 
-    public void HandleOnAdFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs args)
+    public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         print("Interstitial Failed to load: " + args.Message);
-        Admobinterstitial.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().AddTestDevice(TestDevicID).Build());
+        Admobinterstitial.LoadAd(new AdRequest.Builder().AddTestDevice(TestDevicID).Build());
     }
 
     private void HandleOnAdOpened(object sender, System.EventArgs args)
@@ -199,7 +204,7 @@ public class AdsManager : MonoBehaviour
 
     private void HandleOnAdClosed(object sender, System.EventArgs args)
     {
-        Admobinterstitial.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().AddTestDevice(TestDevicID).Build());
+        Admobinterstitial.LoadAd(new AdRequest.Builder().AddTestDevice(TestDevicID).Build());
     }
 
     private void HandleOnAdLeavingApplication(object sender, System.EventArgs args)
@@ -216,62 +221,62 @@ public class AdsManager : MonoBehaviour
         }
     }
 
-    private void didDisplayInterstitial(ChartboostSDK.CBLocation location)
+    private void didDisplayInterstitial(CBLocation location)
     {
     }
 
-    private void didCacheInterstitial(ChartboostSDK.CBLocation location)
+    private void didCacheInterstitial(CBLocation location)
     {
         if (ChartboostShowOnLoad)
         {
             ChartboostShowOnLoad = false;
-            ChartboostSDK.Chartboost.showInterstitial(ChartboostSDK.CBLocation.Default);
+            Chartboost.showInterstitial(CBLocation.Default);
         }
     }
 
-    private void didFailToLoadInterstitial(ChartboostSDK.CBLocation location, ChartboostSDK.CBImpressionError error)
+    private void didFailToLoadInterstitial(CBLocation location, CBImpressionError error)
     {
     }
 
-    private void didDismissInterstitial(ChartboostSDK.CBLocation location)
+    private void didDismissInterstitial(CBLocation location)
     {
     }
 
-    private void didCloseInterstitial(ChartboostSDK.CBLocation location)
+    private void didCloseInterstitial(CBLocation location)
     {
-        ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
+        Chartboost.cacheInterstitial(CBLocation.Default);
     }
 
-    private void didClickInterstitial(ChartboostSDK.CBLocation location)
+    private void didClickInterstitial(CBLocation location)
     {
     }
 
     /// <summary>
     /// The next rewarded video is cached as soon as one starts displaying, and again on close.
     /// </summary>
-    private void didDisplayRewardedVideo(ChartboostSDK.CBLocation location)
+    private void didDisplayRewardedVideo(CBLocation location)
     {
-        ChartboostSDK.Chartboost.cacheRewardedVideo(ChartboostSDK.CBLocation.Default);
+        Chartboost.cacheRewardedVideo(CBLocation.Default);
     }
 
-    private void didCacheRewardedVideo(ChartboostSDK.CBLocation location)
-    {
-    }
-
-    private void didFailToLoadRewardedVideo(ChartboostSDK.CBLocation location, ChartboostSDK.CBImpressionError error)
+    private void didCacheRewardedVideo(CBLocation location)
     {
     }
 
-    private void didDismissRewardedVideo(ChartboostSDK.CBLocation location)
+    private void didFailToLoadRewardedVideo(CBLocation location, CBImpressionError error)
     {
     }
 
-    private void didCloseRewardedVideo(ChartboostSDK.CBLocation location)
+    private void didDismissRewardedVideo(CBLocation location)
     {
-        ChartboostSDK.Chartboost.cacheRewardedVideo(ChartboostSDK.CBLocation.Default);
     }
 
-    private void didClickRewardedVideo(ChartboostSDK.CBLocation location)
+    private void didCloseRewardedVideo(CBLocation location)
+    {
+        Chartboost.cacheRewardedVideo(CBLocation.Default);
+    }
+
+    private void didClickRewardedVideo(CBLocation location)
     {
     }
 
@@ -279,7 +284,7 @@ public class AdsManager : MonoBehaviour
     /// Chartboost completion reuses the same reward delegate as Unity Ads, so subscribers cannot
     /// tell which network paid out.
     /// </summary>
-    private void didCompleteRewardedVideo(ChartboostSDK.CBLocation location, int reward)
+    private void didCompleteRewardedVideo(CBLocation location, int reward)
     {
         if (OnCompleteRewardVideo != null)
         {
@@ -287,7 +292,7 @@ public class AdsManager : MonoBehaviour
         }
     }
 
-    private void willDisplayVideo(ChartboostSDK.CBLocation location)
+    private void willDisplayVideo(CBLocation location)
     {
     }
 
@@ -317,7 +322,7 @@ public class AdsManager : MonoBehaviour
         StartCoroutine(ShareWhenSaved(text, imagePath));
     }
 
-    private System.Collections.IEnumerator ShareWhenSaved(string text, string imagePath)
+    private IEnumerator ShareWhenSaved(string text, string imagePath)
     {
         while (!System.IO.File.Exists(imagePath))
         {
@@ -495,7 +500,7 @@ public class AudioManager : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator FadeMusicFromTitleToRace()
+    private IEnumerator FadeMusicFromTitleToRace()
     {
         // When the "music" preference is off, the clip is not switched at all.
         if (PlayerPrefs.GetInt("music", 1) == 1)
@@ -520,7 +525,7 @@ public class AudioManager : MonoBehaviour
         yield return null;
     }
 
-    private System.Collections.IEnumerator FadeMusicFromRaceToTitle()
+    private IEnumerator FadeMusicFromRaceToTitle()
     {
         if (PlayerPrefs.GetInt("music", 1) == 1)
         {
@@ -796,7 +801,7 @@ public class CheckupPoint : MonoBehaviour
     /// ticks. For example, 2.5 runs three ticks, about 3 s. Every other action type moves the
     /// patient onto the stretcher instead.
     /// </summary>
-    private System.Collections.IEnumerator StartCheckupEvent()
+    private IEnumerator StartCheckupEvent()
     {
         if (doctorActionType == DOCTORSTATES.CHECKING)
         {
@@ -829,7 +834,7 @@ public class CheckupPoint : MonoBehaviour
 
 public class CurrentLevelPopUp : MonoBehaviour
 {
-    public UnityEngine.UI.Text currentLevel;
+    public Text currentLevel;
 
     /// <summary>
     /// The popup shows the saved level, defaulting to 1, and hides itself 4 s after each enable.

@@ -699,7 +699,7 @@ public class CheckupPoint : MonoBehaviour
     public bool isMovingToAmbulance;
     private Vector3 effectedDefaultPosition;
     private float doctorWalkSpeed = 0.09f;
-    private Vector3 effectLayingOnStretchedPos = new Vector3(-0.396f, 0.569f, -0.14f);
+    private Vector3 effectedLayingOnStretcherPos = new Vector3(-0.396f, 0.569f, -0.14f);
 
     /// <summary>
     /// Re-enabling resets the walk flags and reshows the stop marker, so a reused point starts a
@@ -820,7 +820,7 @@ public class CheckupPoint : MonoBehaviour
             // this point moves them back under this transform at their saved position.
             effected.transform.parent = doctorController.stretcherBed.transform;
             effected.SetEffectedAnimation(EFFECTEDANIM.LAYINGBREATHLESS);
-            effected.transform.localPosition = effectLayingOnStretchedPos;
+            effected.transform.localPosition = effectedLayingOnStretcherPos;
             effected.transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
             doctorController.SetDoctorState(DOCTORSTATES.MOVINGSTRETCHER);
         }
